@@ -133,6 +133,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     private void SetupeGameInfo(int nIndex,string[][] game_name)
     {
         m_GameInfo = game_name[nIndex];
+        m_ChannelTags = m_GameInfo;
     }
     /// <summary>
     /// A linear scan of the row picked in GetGameIDAndName. It needs Init to have run first.
@@ -320,6 +321,10 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     internal string[] GetActiveChannelIds()
     {
         return m_GameInfo;
+    }
+    internal string[] GetChannelTags()
+    {
+        return m_ChannelTags;
     }
     #endregion
 }

@@ -760,8 +760,8 @@ namespace PointGame
             {
                 _temp = _curFakeCardInMidMaxCount;
             }
-            int _startIndex = Mathf.Clamp(_curFakeCardInMidShowCount - 1, 0, _curFakeCardInMidMaxCount);
-            for (int i = _startIndex; i < _temp - 1; i++)
+            int _startIndex = Mathf.Clamp(_curFakeCardInMidShowCount, 0, _curFakeCardInMidMaxCount);
+            for (int i = _startIndex; i < _temp; i++)
             {
                 if (i >= _curFakeCardInMidMaxCount || i < 0 || i >= m_FakeCardInMid.Length)
                 {
@@ -858,6 +858,7 @@ namespace PointGame
             _output = new long[_CHIPS_HEAP_CLIP_.Length];
             _outputMeshes = null;
             int _maxHeapIndex = -1;
+            int _heapCount = 0;
 
             long _temp = _value;
             for (int i = 0; i < _CHIPS_HEAP_CLIP_.Length; i++)
@@ -876,6 +877,7 @@ namespace PointGame
                     {
                         _maxHeapIndex = i + 1;
                     }
+                    _heapCount = i + 1;
                 }
                 else
                 {
@@ -892,10 +894,10 @@ namespace PointGame
                 _outputMeshes = new Mesh[0][];
                 return 0;
             }
-            // Sized by the last stack with a non-zero remainder. The loop below still walks every
-            // entry of _output, and entries left at zero reach the continue before anything is
-            // written.
-            _outputMeshes = new Mesh[_maxHeapIndex][];
+            // Sized by the last stack filled, a full-clip one included. The loop below still walks
+            // every entry of _output, and entries left at zero reach the continue before anything
+            // is written.
+            _outputMeshes = new Mesh[_heapCount][];
             int _maxChipsIndex = 0;
             long _tempHeapValue = 0;
             int _chipsCount = 0;

@@ -34,6 +34,7 @@ internal static class Host
         new GameObject("Boot").AddComponent<GameStartup>();
         EngineLoop.Step(0.02f);
         NetworkStream _stream = s_Listener.AcceptTcpClient().GetStream();
+        _stream.ReadTimeout = 5000;
         ToClient = new StreamWriter(_stream) { AutoFlush = true, NewLine = "\n" };
         FromClient = new StreamReader(_stream);
     }

@@ -16,6 +16,7 @@ public class StartTests
 
         Assert.Equal(9500, Game.GetConfig().port);
         Assert.Equal(NetworkState.Connected, GameNetwork.currentState);
+        Assert.Equal("Notice", LMMonoSingleton<LocManager>.GetInstance().GetString(LOC_KEY.KEY_NOTICE_TITLE));
         Assert.Same(ChannelTable.Game_ID_Name[1], Game.GetActiveChannelIds());
         Assert.True(Game.HasGameInstalled("6"));
         Assert.False(Game.HasGameInstalled("1"));

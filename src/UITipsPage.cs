@@ -16,9 +16,10 @@ public class UITipsPage : MonoBehaviour
 
     void Update()
     {
-        if (Time.time >= m_CloseTime)
+        // Its own box, not the uppermost tip, which may be a newer one.
+        if (Time.time >= m_CloseTime && GameNetwork.m_BoxStack.Remove(gameObject))
         {
-            GameNetwork.PopBox(GameNetwork.BOX_MESSAGE_TIP_SYSTEM_BOX);
+            Destroy(gameObject);
         }
     }
 }

@@ -19,6 +19,8 @@ public class RevealTests
 
     private static UIPointResultControl Control(List<string> log)
     {
+        LMMonoSingleton<LocManager>.GetInstance().Init();
+        Host.SetAccount(7, 0);
         UIPointResultControl _control = new GameObject("Result").AddComponent<UIPointResultControl>();
         _control.OnShowPlayerCard = _result => log.Add("cards");
         _control.OnShowPot = (_pot, _last) => log.Add("pot" + (_last ? " last" : "") + " " + Clip());
@@ -36,8 +38,6 @@ public class RevealTests
     [Fact]
     public void RevealShowsCardsThenOnePotEveryFourSecondsThenTheEnd()
     {
-        LMMonoSingleton<LocManager>.GetInstance().Init();
-        Host.SetAccount(7, 0);
         List<string> _log = new List<string>();
         UIPointResultControl _control = Control(_log);
         _control.ShowResult(Result(1, 100000), RootForPointGame.MyInstance());
@@ -55,8 +55,6 @@ public class RevealTests
     [Fact]
     public void NoticeZeroSkipsTheCardsAndStopSettlesOnce()
     {
-        LMMonoSingleton<LocManager>.GetInstance().Init();
-        Host.SetAccount(7, 0);
         List<string> _log = new List<string>();
         UIPointResultControl _control = Control(_log);
         _control.StartResult(Result(0, 99999), RootForPointGame.MyInstance());

@@ -70,9 +70,14 @@ internal sealed class Table
         C.Init(size);
     }
 
+    internal static T Field<T>(Point3DPlayerInfo info, string field)
+    {
+        return (T)typeof(Point3DPlayerInfo).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info);
+    }
+
     internal static string Text(Point3DPlayerInfo info, string field)
     {
-        return ((TextMesh)typeof(Point3DPlayerInfo).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info)).text;
+        return Field<TextMesh>(info, field).text;
     }
 }
 
@@ -103,9 +108,9 @@ public class TableTests
         Assert.Equal("2/3", Table.Text(_t.Infos[2], "m_CountText"));
 
         _t.C.RefreshAllPlayerInfo(new RoundInfo { curChair = 1 });
-        Assert.True(((GameObject)typeof(Point3DPlayerInfo).GetField("m_SelectGo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_t.Infos[2])).activeSelf);
+        Assert.True(Table.Field<GameObject>(_t.Infos[2], "m_SelectGo").activeSelf);
         _t.C.ResetPlayerInfoViews();
-        Assert.False(((GameObject)typeof(Point3DPlayerInfo).GetField("m_SelectGo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_t.Infos[2])).activeSelf);
+        Assert.False(Table.Field<GameObject>(_t.Infos[2], "m_SelectGo").activeSelf);
 
         _t.C.SetSeatChipsAndCards(1, 50);
         Assert.Equal(50, _t.Sent[2]._value);

@@ -68,6 +68,19 @@ public class RevealTests
     }
 
     [Fact]
+    public void WithoutAJackpotListThePotsStillShow()
+    {
+        List<string> _log = new List<string>();
+        UIPointResultControl _control = Control(_log);
+        SC_SUBS_COMP_CARDS_RES _result = Result(0, 0);
+        _result.AllJackpotWinRes = null;
+        _control.StartResult(_result, RootForPointGame.MyInstance());
+
+        Host.Frames(12.5f);
+        Assert.Equal(new[] { "pot domino_win", "pot last domino_win", "end", "chips" }, _log);
+    }
+
+    [Fact]
     public void TwoClicksWithinTheIntervalAreADoubleClick()
     {
         Point3DCardClick _click = new GameObject("Card").AddComponent<Point3DCardClick>();

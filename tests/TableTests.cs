@@ -252,8 +252,11 @@ public class TableTests
         _t.C.ShowPoolCountText(1234567890);
         Assert.Equal("123,456,7890", _t.PoolText.text);
 
+        long _seat = _t.Seat[2]._value;
         _t.C.DispatchTableWinChips(1, 300, 1300, 200, false);
         Assert.Equal(0, _t.Pool[1]._value);
+        // Credited once, not once per pool stack.
+        Assert.Equal(_seat + 1300, _t.Seat[2]._value);
         Assert.Equal("+200", Table.Text(_t.Infos[2], "m_SettleText"));
         Assert.Equal("1300", Table.Text(_t.Infos[2], "m_ChipsText"));
         Assert.Equal("000,000,000", _t.PoolText.text);

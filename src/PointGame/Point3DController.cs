@@ -694,7 +694,7 @@ namespace PointGame
             {
                 return;
             }
-            CloseChip(_tableChip);
+            _tableChips[_tableChip].BeSendedEnd();
             _tableChips[_tableChip].BeGetChipsFromPool(ChipKind.NONE, _chips);
         }
         internal void ApplyMemberInfo(DominoProto.hisMemberInfo m)
@@ -728,11 +728,18 @@ namespace PointGame
                 return;
             }
             ClearAllBetChips();
+            // Every pool stack flies to the seat, and the first to land credits it.
+            bool _isPaid = false;
             for (int i = 0; i < _tableChips.Length; i++)
             {
                 _tableChips[i].SendChipsTo(_isAction, _playerChips[_chair].SeatChips.GetMaxHeapCount(_CHIPS_HEAP_CLIP_.Length),
                     (_bool) =>
                     {
+                        if (_isPaid)
+                        {
+                            return;
+                        }
+                        _isPaid = true;
                         _playerChips[_chair].SeatChips.AddChips(_betValue);
                         _playerInfo[_chair].ShowSettleResult(_betValue, _potValue, _winValue);
                         ShowPoolCountText(0);

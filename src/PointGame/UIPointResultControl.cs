@@ -192,7 +192,7 @@ namespace PointGame
         {
             bool flag = false;
             DominoProto.JackpotRes[] allJackpotWinRes = this.resultData.AllJackpotWinRes;
-            for (int i = 0; i < allJackpotWinRes.Length; i++)
+            for (int i = 0; allJackpotWinRes != null && i < allJackpotWinRes.Length; i++)
             {
                 DominoProto.JackpotRes jackpotRes = allJackpotWinRes[i];
                 if (jackpotRes.CharId == LMMonoSingleton<LobbyManager>.GetInstance().bjs() && jackpotRes.winJetton >= this.bigWinThreshold)

@@ -10,7 +10,7 @@ public class AccountInfo
 /// <summary>
 /// config.json: where the game's server is.
 /// </summary>
-public class JosnConfigData
+public class JsonConfigData
 {
     public string host;
     public int port;

@@ -5,14 +5,14 @@ using UnityEngine.SceneManagement;
 public partial class GameManager : LMMonoSingleton<GameManager>
 {
     public bool mFirstLogin = false;
-    private string m_AtrData = string.Empty;
-    private AccountInfo m_Roles;
-    private JosnConfigData m_JsonConfigData;
+    private string m_PendingMessage = string.Empty;
+    private AccountInfo m_CurrentAccount;
+    private JsonConfigData m_JsonConfigData;
     private AssetBundleJson m_AssetBundleJson;
-    private int m_PatchMethod = 2;
-    private bool m_DontDestroyOnLoadBox = true;
+    private int m_StartupStep = 2;
+    private bool m_SoundEnabled = true;
 
-    public enum LocKeys
+    public enum NoticeType
     {
         enType_Box,
         enType_Tip,
@@ -44,21 +44,21 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         if (string.IsNullOrEmpty(strLocKey))
             return string.Empty;
 
-        string strGameName = string.Empty;
+        string strText = string.Empty;
         if(strLocKey != "0")
         {
             int nLocKey = 0;
             if(int.TryParse(strLocKey,out nLocKey))
             {
-                strGameName = LMMonoSingleton<LocManager>.GetInstance().GetString((LOC_KEY)nLocKey);
+                strText = LMMonoSingleton<LocManager>.GetInstance().GetString((LOC_KEY)nLocKey);
             }
             else
             {
-                strGameName = strLocKey;
+                strText = strLocKey;
             }
         }
 
-        return strGameName;
+        return strText;
     }
     /// <summary>
     /// Lookup order: ChannelTable live IDs, then ChannelTable test IDs, then PlatformTable live
@@ -74,7 +74,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         {
             if (ChannelTable.Game_ID[i].CompareTo(strPackName) == 0)
             {
-                SetupeGameInfo(i, ChannelTable.Game_ID_Name);
+                SetupGameInfo(i, ChannelTable.Game_ID_Name);
                 binGooglePlay = true;
                 break;
             }
@@ -87,7 +87,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         for(int i = 0; i < ChannelTable.Test_Game_ID.Length; i++){
             if (ChannelTable.Test_Game_ID[i].CompareTo(strPackName) == 0)
             {
-                SetupeGameInfo(i, ChannelTable.Game_ID_Name);
+                SetupGameInfo(i, ChannelTable.Game_ID_Name);
                 binGooglePlay = true;
                 break;
             } 
@@ -102,7 +102,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         {
             if (PlatformTable.Game_ID[i].CompareTo(strPackName) == 0)
             {
-                SetupeGameInfo(i, PlatformTable.Game_ID_Name);
+                SetupGameInfo(i, PlatformTable.Game_ID_Name);
                 bMycardGame = true;
                 break;
             }
@@ -116,7 +116,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         {
             if (PlatformTable.Test_Game_ID[i].CompareTo(strPackName) == 0)
             {
-                SetupeGameInfo(i, PlatformTable.Game_ID_Name);
+                SetupGameInfo(i, PlatformTable.Game_ID_Name);
                 bMycardGame = true;
                 break;
             }
@@ -128,9 +128,9 @@ public partial class GameManager : LMMonoSingleton<GameManager>
 
         // With no match, the package still gets PlatformTable row 0, so m_GameInfo is never left
         // null once this method has run.
-        SetupeGameInfo(0, PlatformTable.Game_ID_Name);
+        SetupGameInfo(0, PlatformTable.Game_ID_Name);
     }
-    private void SetupeGameInfo(int nIndex,string[][] game_name)
+    private void SetupGameInfo(int nIndex,string[][] game_name)
     {
         m_GameInfo = game_name[nIndex];
         m_ChannelTags = m_GameInfo;
@@ -170,13 +170,13 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         }
         return bFound;
     }
-    public static void ShowNotice(string strContent,LocKeys nType,string strTitle = "")
+    public static void ShowNotice(string strContent,NoticeType nType,string strTitle = "")
     {
         // If a box of the same kind is already on top, it is popped first, so the new notice
         // replaces it instead of stacking.
         switch(nType)
         {
-            case LocKeys.enType_Box:
+            case NoticeType.enType_Box:
                 {
                     if(GameNetwork.GetCurrentBoxStack().CompareTo(GameNetwork.BOX_MESSAGE_SYSTEM_BOX)==0)
                     {
@@ -184,7 +184,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
                     }
                 }
                 break;
-            case LocKeys.enType_Tip:
+            case NoticeType.enType_Tip:
                 {
                     if(GameNetwork.GetCurrentBoxStack().CompareTo(GameNetwork.BOX_MESSAGE_TIP_SYSTEM_BOX)==0)
                     {
@@ -218,10 +218,10 @@ public partial class GameManager : LMMonoSingleton<GameManager>
 
         switch (nType)
         {
-            case LocKeys.enType_Box:
+            case NoticeType.enType_Box:
                 NoticeDialogBox(strNoticeTitle, strText);
                 break;
-            case LocKeys.enType_Tip:
+            case NoticeType.enType_Tip:
                 NoticeTipBox(strText);
                 break;
         }
@@ -264,17 +264,17 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     #region properties    
     public AccountInfo GetCurrentAccount()
     {
-        return m_Roles;
+        return m_CurrentAccount;
     }
     public void SetCurrentAccount(AccountInfo value)
     {
-        m_Roles = value;
+        m_CurrentAccount = value;
     }
-    public JosnConfigData GetConfig()
+    public JsonConfigData GetConfig()
     {
         return m_JsonConfigData;
     }
-    public void AssignConfigData(JosnConfigData value)
+    public void AssignConfigData(JsonConfigData value)
     {
         m_JsonConfigData = value;
     }
@@ -296,27 +296,27 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     }
     public string GetPendingMessage()
     {
-        return m_AtrData;
+        return m_PendingMessage;
     }
     public void SetPendingMessage(string value)
     {
-        m_AtrData = value;
+        m_PendingMessage = value;
     }
     public int GetStartupStep()
     {
-        return m_PatchMethod;
+        return m_StartupStep;
     }
     public void SetStartupStep(int value)
     {
-        m_PatchMethod = value;
+        m_StartupStep = value;
     }
     public bool IsSoundEnabled()
     {
-        return m_DontDestroyOnLoadBox;
+        return m_SoundEnabled;
     }
     public void SetSoundEnabled(bool value)
     {
-        m_DontDestroyOnLoadBox = value;
+        m_SoundEnabled = value;
     }
     internal string[] GetActiveChannelIds()
     {

@@ -10,7 +10,7 @@ public class GameStartup : MonoBehaviour
 {
     void Start()
     {
-        JosnConfigData _config = JsonUtility.FromJson<JosnConfigData>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "config.json")));
+        JsonConfigData _config = JsonUtility.FromJson<JsonConfigData>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "config.json")));
         LMMonoSingleton<GameManager>.GetInstance().AssignConfigData(_config);
         LMMonoSingleton<GameManager>.GetInstance().Init();
         GameNetwork.Connect(_config.host, _config.port);

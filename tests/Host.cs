@@ -26,7 +26,7 @@ internal static class Host
     {
         if (s_Listener == null)
         {
-            JosnConfigData _config = JsonUtility.FromJson<JosnConfigData>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "config.json")));
+            JsonConfigData _config = JsonUtility.FromJson<JsonConfigData>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "config.json")));
             s_Listener = new TcpListener(IPAddress.Loopback, _config.port);
             s_Listener.Start();
         }

@@ -55,8 +55,8 @@ public class StartTests
     {
         Game.Init();
         int _boxes = GameNetwork.m_BoxStack.Count;
-        GameManager.ShowNotice("First", GameManager.LocKeys.enType_Box);
-        GameManager.ShowNotice("Timeout", GameManager.LocKeys.enType_Box, "Error:");
+        GameManager.ShowNotice("First", GameManager.NoticeType.enType_Box);
+        GameManager.ShowNotice("Timeout", GameManager.NoticeType.enType_Box, "Error:");
 
         Assert.Equal(_boxes + 1, GameNetwork.m_BoxStack.Count);
         GameObject _box = GameNetwork.m_BoxStack[_boxes];
@@ -72,8 +72,8 @@ public class StartTests
     {
         Game.Init();
         int _boxes = GameNetwork.m_BoxStack.Count;
-        GameManager.ShowNotice("Hello", GameManager.LocKeys.enType_Tip);
-        GameManager.ShowNotice("12", GameManager.LocKeys.enType_Tip);
+        GameManager.ShowNotice("Hello", GameManager.NoticeType.enType_Tip);
+        GameManager.ShowNotice("12", GameManager.NoticeType.enType_Tip);
 
         Assert.Equal(_boxes + 1, GameNetwork.m_BoxStack.Count);
         Assert.Equal("Notice", GameNetwork.m_BoxStack[_boxes].GetComponent<UITipsPage>().m_Text);

@@ -28,11 +28,6 @@ public static class GameNetwork
 
     public static NetworkState currentState = NetworkState.None;
 
-    /// <summary>
-    /// SendCmd under the name some callers use.
-    /// </summary>
-    public static Action<CommandType, string, int, string> sendMessageCallback = SendCmd;
-
     private static readonly Dictionary<string, Action<NetMessage>> m_GameHandlers = new Dictionary<string, Action<NetMessage>>();
     internal static readonly List<GameObject> m_BoxStack = new List<GameObject>();
     private static ConcurrentQueue<string> m_Received = new ConcurrentQueue<string>();

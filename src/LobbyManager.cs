@@ -6,7 +6,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     //=================================
     #region//----网络模块消息---
 
-    private void PrasePublish(NetMessage message)
+    private void Dragons5GameBetChange(NetMessage message)
     {
         // A null message is dropped silently and no notice is sent. Every handler below follows
         // the same rule.
@@ -17,13 +17,13 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
             ClientProto.SC_CMD_GAME_MESSAGE param = message.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
             // If the payload is malformed, JsonUtility throws here, so the exception leaves the
             // handler before any notice is sent.
-            Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET searchPlayer_rsp = JsonUtility.FromJson<Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET>(param.body.privatedata);
+            Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET sc = JsonUtility.FromJson<Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET>(param.body.privatedata);
 
             Dragons5BetChangedEvent response = new Dragons5BetChangedEvent();
             // The value of `what` tells listeners which payload field is filled. 10 is used for
             // both bet changes and dealing, so listeners must also check the event type.
             response.what = 10;
-            response.betChange = searchPlayer_rsp;
+            response.betChange = sc;
 
             // All game notices go out on channel 9. Listeners tell them apart by event class and
             // `what`.
@@ -34,7 +34,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 
 
 
-    private void BirdsGameRespond(NetMessage message)
+    private void BirdsGameBetChange(NetMessage message)
     {
         if (message != null)
         {
@@ -52,7 +52,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     }
 
 
-    void TaixiuGameRespond(NetMessage message)
+    void AduQGameDealing(NetMessage message)
     {
         if (message != null)
         {
@@ -66,13 +66,13 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 
             // The round's logicSeq is stored before the notice goes out, so handlers that react to
             // this notice run after it is recorded.
-            set_net_Opration(sc.logicSeq);
+            SetLogicSeq(sc.logicSeq);
 
             GlobalEventNotify.GetInstance().SendMsg(9, response);
         }
     }
 
-    private void DaduGameSendBetCallback(NetMessage message)
+    private void DaduGameDealing(NetMessage message)
     {
         if (message != null)
         {
@@ -86,7 +86,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
             response.dealing = sc;
 
             // As in the Aduq handler, the sequence is recorded before the notice is dispatched.
-            set_net_Opration(sc.logicSeq);
+            SetLogicSeq(sc.logicSeq);
 
             GlobalEventNotify.GetInstance().SendMsg(9, response);
 
@@ -111,14 +111,12 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         }
     }
 
-    private void TaixiuGameResult(NetMessage message)
+    private void SicBoGameResult(NetMessage message)
     {
         if (message != null)
         {
             ClientProto.SC_CMD_GAME_MESSAGE param = message.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
 
-            // This handler decodes the payload with SICBO types and sends a SicboEvent, even
-            // though its name differs.
             SICBOProto.SC_SUBS_GAME_RESULET sc = JsonUtility.FromJson<SICBOProto.SC_SUBS_GAME_RESULET>(param.body.privatedata);
 
             SicboEvent response = new SicboEvent();
@@ -146,7 +144,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         }
     }
 
-    private void TaiGameLogOffNotify(NetMessage message)
+    private void NostrumGameLeave(NetMessage message)
     {
         if (message != null)
         {
@@ -206,11 +204,11 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         string _json = JsonUtility.ToJson(_value);
         // The Domino bet travels inside a CMD_GAME_MESSAGE. The game id and sub-command are passed
         // as fixed arguments.
-        GameNetwork.sendMessageCallback(CommandType.CMD_GAME_MESSAGE, "5", 4, _json);
+        GameNetwork.SendCmd(CommandType.CMD_GAME_MESSAGE, "5", 4, _json);
     }
 
 
-    private void SAKGameSendBetCallback(NetMessage message)
+    private void SakongGameDealing(NetMessage message)
     {
         if (message != null)
         {
@@ -224,7 +222,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
             response.dealing = sc;
 
             // The sequence is recorded before dispatch, matching the other dealing handlers.
-            set_net_Opration(sc.logicSeq);
+            SetLogicSeq(sc.logicSeq);
 
             GlobalEventNotify.GetInstance().SendMsg(9, response);
         }
@@ -232,21 +230,21 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 
     //--------------------------------------------------------
 
-    public void ChangePassword(string oldPws, string newPws)
+    public void ChangePassword(string oldPwd, string newPwd)
     {
         // The network state is set again, keeping the current state value with the flag false,
         // before the password request goes out.
         GameNetwork.SetState(GameNetwork.currentState, false);
 
         // The new password is stored before sending, so it is already held when the reply arrives.
-        bcd = newPws;
+        bcd = newPwd;
         var _info = new ClientProto.CS_CMD_CHANGE_PASSWD()
         {
             cmd = 36
         };
         _info.body = new ClientProto.CS_CMD_CHANGE_PASSWD_body();
-        _info.body.newpasswd = newPws;
-        _info.body.oldpasswd = oldPws;
+        _info.body.newpasswd = newPwd;
+        _info.body.oldpasswd = oldPwd;
 
         string _json = JsonUtility.ToJson(_info);
         // Command 36 is sent with old and new passwords in its body; the false flag matches the

@@ -8,23 +8,23 @@ public partial class LobbyManager
     /// <summary>
     /// The logicSeq of the round being dealt.
     /// </summary>
-    internal int m_NetOpration;
+    internal int m_LogicSeq;
 
     /// <summary>
     /// Registers the game-message handlers under their game id and sub-command.
     /// </summary>
     public void Init()
     {
-        GameNetwork.RegisterGameHandler("1", 10, PrasePublish);
-        GameNetwork.RegisterGameHandler("2", 10, BirdsGameRespond);
-        GameNetwork.RegisterGameHandler("3", 10, TaixiuGameRespond);
-        GameNetwork.RegisterGameHandler("4", 10, DaduGameSendBetCallback);
+        GameNetwork.RegisterGameHandler("1", 10, Dragons5GameBetChange);
+        GameNetwork.RegisterGameHandler("2", 10, BirdsGameBetChange);
+        GameNetwork.RegisterGameHandler("3", 10, AduQGameDealing);
+        GameNetwork.RegisterGameHandler("4", 10, DaduGameDealing);
         GameNetwork.RegisterGameHandler("5", 16, DominoGameShowLastCard);
         GameNetwork.RegisterGameHandler("6", 4, SicBoGameSendBetClear);
-        GameNetwork.RegisterGameHandler("6", 7, TaixiuGameResult);
+        GameNetwork.RegisterGameHandler("6", 7, SicBoGameResult);
         GameNetwork.RegisterGameHandler("7", 1, CashCoveGameStartHandle);
-        GameNetwork.RegisterGameHandler("8", 8, TaiGameLogOffNotify);
-        GameNetwork.RegisterGameHandler("9", 10, SAKGameSendBetCallback);
+        GameNetwork.RegisterGameHandler("8", 8, NostrumGameLeave);
+        GameNetwork.RegisterGameHandler("9", 10, SakongGameDealing);
     }
 
     /// <summary>
@@ -45,8 +45,8 @@ public partial class LobbyManager
         return LMMonoSingleton<GameManager>.GetInstance().GetCurrentAccount().chair;
     }
 
-    public void set_net_Opration(int logicSeq)
+    public void SetLogicSeq(int logicSeq)
     {
-        m_NetOpration = logicSeq;
+        m_LogicSeq = logicSeq;
     }
 }

@@ -23,7 +23,7 @@ public class NetworkTests
         Host.Boot("com.cardgame.platform.main");
         List<NotifyEvent> _events = Listen();
         List<int> _seqAtEvent = new List<int>();
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener(9, _event => _seqAtEvent.Add(LMMonoSingleton<LobbyManager>.GetInstance().m_NetOpration));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener(9, _event => _seqAtEvent.Add(LMMonoSingleton<LobbyManager>.GetInstance().m_LogicSeq));
         Host.ToClient.WriteLine(GameMessage("1", 10, "{}"));
         Host.ToClient.WriteLine(GameMessage("2", 10, "{}"));
         Host.ToClient.WriteLine(GameMessage("3", 10, "{\"logicSeq\":31}"));

@@ -40,7 +40,7 @@ public class RevealTests
     {
         List<string> _log = new List<string>();
         UIPointResultControl _control = Control(_log);
-        _control.ShowResult(Result(1, 100000), RootForPointGame.MyInstance());
+        _control.ShowResult(Result(1, 100000), RootForPointGame.GetInstance());
 
         Assert.Equal(new[] { "cards" }, _log);
         Host.Frames(3.8f);
@@ -57,7 +57,7 @@ public class RevealTests
     {
         List<string> _log = new List<string>();
         UIPointResultControl _control = Control(_log);
-        _control.StartResult(Result(0, 99999), RootForPointGame.MyInstance());
+        _control.StartResult(Result(0, 99999), RootForPointGame.GetInstance());
 
         Host.Frames(4.3f);
         Assert.Equal(new[] { "pot domino_win" }, _log);
@@ -74,7 +74,7 @@ public class RevealTests
         UIPointResultControl _control = Control(_log);
         SC_SUBS_COMP_CARDS_RES _result = Result(0, 0);
         _result.AllJackpotWinRes = null;
-        _control.StartResult(_result, RootForPointGame.MyInstance());
+        _control.StartResult(_result, RootForPointGame.GetInstance());
 
         Host.Frames(12.5f);
         Assert.Equal(new[] { "pot domino_win", "pot last domino_win", "end", "chips" }, _log);

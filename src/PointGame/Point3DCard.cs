@@ -51,7 +51,7 @@ namespace PointGame
             }
         }
 
-        internal void DestoryBeforeStartGame()
+        internal void DestroyBeforeStartGame()
         {
             Destroy(gameObject);
         }
@@ -110,7 +110,7 @@ namespace PointGame
         /// <summary>
         /// Deals _count face-down cards from _start; random cards fly in, later by _offset.
         /// </summary>
-        internal void ShowCardToBe(bool _isSelf, int _start, int _count, bool _isRandom, float _offset, float _totalOffset, bool _showNewCard, bool _hadPlayers)
+        internal void ShowCardToBe(bool _isSelf, int _start, int _count, bool _isRandom, float _offset, float _totalOffset, bool _showNewCard, bool _hasSelf)
         {
             ToSeat(_start, _count, _isRandom, _CARD_FLY_TIME_ + _offset);
         }
@@ -130,7 +130,7 @@ namespace PointGame
         /// <summary>
         /// Winner cards take the red point material, the others the green one.
         /// </summary>
-        internal void SetWinerCrdMaterial(int _cardIndex, bool _isWinner, bool _showToPos_Index, bool _addFrontIndex)
+        internal void SetWinnerCardMaterial(int _cardIndex, bool _isWinner, bool _showToPos_Index, bool _addFrontIndex)
         {
             _colours[_cardIndex] = _controller.GetPointMaterial(_isWinner ? 9 : 0);
         }

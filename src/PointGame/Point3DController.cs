@@ -73,10 +73,10 @@ namespace PointGame
         List<int> _midCardIndexLst = new List<int>();
         int _curFakeCardInMidShowCount;
         int _curFakeCardInMidMaxCount;
-        int _curDIndex;
+        int _curDealerIndex;
         int _tableMaxCapacity;
         int[] _chair2ItemMap;
-        Tweener _dFlyTw;
+        Tweener _dealerFlyTw;
 
         /// <summary>
         /// Denominations in ascending order. CalcChipHeap relies on this order and on m_ChipsMesh
@@ -166,7 +166,7 @@ namespace PointGame
             return m_CardMesh[_index];
         }
 
-        internal void RefreshCardPositions(bool _bool)
+        internal void RefreshCardPositions(bool _showAction)
         {
             if (_playerCardByChairId != null)
             {
@@ -174,14 +174,14 @@ namespace PointGame
                 for (int i = 0; i < _playerCardByChairId.Length; i++)
                 {
                     _index = GetMidCardIndex(i);
-                    _playerCardByChairId[i].ShowCardOver(_index, m_MidCardTF.position, _bool);
+                    _playerCardByChairId[i].ShowCardOver(_index, m_MidCardTF.position, _showAction);
                 }
             }
         }
 
         internal void DispatchPoolChipsNow(int _pool, long _chips, bool _isAction, Action _onPaid)
         {
-            if (!EnabledFunc(_pool))
+            if (!IsPoolIndexValid(_pool))
             {
                 return;
             }
@@ -195,9 +195,9 @@ namespace PointGame
             for (int i = 0; i < _playerChips.Length; i++)
             {
                 _playerChips[i].SentChips.SendChipsTo(_isAction, _tableChips[_pool].GetMaxHeapCount(_CHIPS_HEAP_CLIP_.Length),
-                    (_bool) =>
+                    (_hadChips) =>
                     {
-                        if (_bool && !_isPaid)
+                        if (_hadChips && !_isPaid)
                         {
                             _tableChips[_pool].AddChips(_chips);
                             _isPaid = true;
@@ -221,27 +221,27 @@ namespace PointGame
             }
             // Kill(false) stops the earlier flight without running its OnComplete. This keeps an
             // older flight from snapping the button back to a previous seat.
-            if (_dFlyTw != null)
+            if (_dealerFlyTw != null)
             {
-                _dFlyTw.Kill(false);
+                _dealerFlyTw.Kill(false);
             }
             Vector3 _pos = _playerInfo[_chair].GetDealerPosition();
             if (_isAction)
             {
-                _dFlyTw = m_DGo.transform.DOMove(_pos, 0.5f, false).OnComplete(() =>
+                _dealerFlyTw = m_DGo.transform.DOMove(_pos, 0.5f, false).OnComplete(() =>
                 {
-                    PlayerDTo(_pos);
-                    _dFlyTw = null;
+                    PlaceDealerButton(_pos);
+                    _dealerFlyTw = null;
                 });
             }
             else
             {
-                PlayerDTo(_pos);
+                PlaceDealerButton(_pos);
             }
             // Stores the converted item index, not the raw chair.
-            _curDIndex = _chair;
+            _curDealerIndex = _chair;
         }
-        bool EnabledFunc(int _index)
+        bool IsPoolIndexValid(int _index)
         {
 
             // Only pool indices 0 to 2 are accepted, whatever the length of m_PoolChipsItems.
@@ -256,7 +256,7 @@ namespace PointGame
             // The request body is a default-constructed message serialized with JsonUtility.
             DominoProto.CS_SUBS_SHOW_LAST_CARD _data = new DominoProto.CS_SUBS_SHOW_LAST_CARD();
             string _cmd = JsonUtility.ToJson(_data);
-            GameNetwork.SendCmd(CommandType.CMD_GAME_MESSAGE, RootForPointGame.MyInstance().mGameID, 16, _cmd);
+            GameNetwork.SendCmd(CommandType.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, _cmd);
         }
         internal void ResetTable(bool _resetCards = true)
         {
@@ -397,14 +397,14 @@ namespace PointGame
             {
                 return;
             }
-            bool _hadPlayers = false;
+            bool _hasSelf = false;
             for (int i = 0; i < _chair.Length; i++)
             {
-                if (!_hadPlayers)
+                if (!_hasSelf)
                 {
                     // Compared before conversion, because the loop overwrites each entry with its
                     // item index. This also changes the caller's array.
-                    _hadPlayers = _chair[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetSelfGameChair();
+                    _hasSelf = _chair[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetSelfGameChair();
                 }
                 if (!ConvertChair2Index(ref _chair[i]))
                 {
@@ -419,7 +419,7 @@ namespace PointGame
             {
                 // Appointed cards are split evenly, rounding up. For example, 5 cards over 2 seats
                 // gives 3 each, and that many are taken off the random count.
-                int _divideRet = Mathf.CeilToInt((float)_appointCount / (float)_chair.Length);
+                int _divideRet = Mathf.CeilToInt((float)_appointCount / _chair.Length);
                 for (int i = 0; i < _count; i++)
                 {
                     _playerCardByChairId[_chair[i]].ShowCardToBe(_isSelf, _appointIndex, _divideRet, false, 0, 0, false, false);
@@ -435,7 +435,7 @@ namespace PointGame
                 for (int i = 0; i < _chair.Length; i++)
                 {
                     _offset = _CARD_INTERVALS_ * i;
-                    _playerCardByChairId[_chair[i]].ShowCardToBe(_isSelf, _appointIndex, _randomCount, true, _offset, _totalOffset, _playerCardByChairId[_chair[i]] == m_CardItems[0] && _index != null && _index.Length > 0, _hadPlayers);
+                    _playerCardByChairId[_chair[i]].ShowCardToBe(_isSelf, _appointIndex, _randomCount, true, _offset, _totalOffset, _playerCardByChairId[_chair[i]] == m_CardItems[0] && _index != null && _index.Length > 0, _hasSelf);
                 }
             }
             for (int i = 0; i < _chair.Length; i++)
@@ -482,11 +482,9 @@ namespace PointGame
             _playerChips = new PlayerChipPair[_tableMaxCapacity];
 
             int _count = 0;
-            int _flag = 0;
             for (int i = 0; i < m_CardItems.Length; i++)
             {
-                _flag = RootForPointGame.mSetOpenSet[_tableCount, i];
-                if (_flag == 1)
+                if (RootForPointGame.mSeatOpenSet[_tableCount, i] == 1)
                 {
                     _playerCardByChairId[_count] = m_CardItems[i];
                     _playerCardByChairId[_count].Init(_count, this);
@@ -508,8 +506,8 @@ namespace PointGame
                 }
                 else
                 {
-                    m_CardItems[i].DestoryBeforeStartGame();
-                    m_PlayerInfoItems[i].DestoryBeforeStartGame();
+                    m_CardItems[i].DestroyBeforeStartGame();
+                    m_PlayerInfoItems[i].DestroyBeforeStartGame();
                     m_PlayerChipsItems[i].SetHide();
                     m_SendChipsItems[i].SetHide();
                 }
@@ -518,7 +516,7 @@ namespace PointGame
         }
         /// <summary>
         /// Runs once: a second call returns early because _playerChips is already set. Items are
-        /// taken from the inspector arrays in order wherever mSetOpenSet marks 1. So
+        /// taken from the inspector arrays in order wherever mSeatOpenSet marks 1. So
         /// m_PlayerInfoItems, m_PlayerChipsItems and m_SendChipsItems must line up with
         /// m_CardItems, and no more than _tableCount flags may be set. Unused items are destroyed
         /// or hidden.
@@ -552,11 +550,9 @@ namespace PointGame
             _playerChips = new PlayerChipPair[_tableMaxCapacity];
 
             int _count = 0;
-            int _flag = 0;
             for (int i = 0; i < m_CardItems.Length; i++)
             {
-                _flag = RootForPointGame.mSetOpenSet[_tableCount, i];
-                if (_flag == 1)
+                if (RootForPointGame.mSeatOpenSet[_tableCount, i] == 1)
                 {
                     _playerCardByChairId[_count] = m_CardItems[i];
                     _playerCardByChairId[_count].Init(_count, this);
@@ -575,8 +571,8 @@ namespace PointGame
                 }
                 else
                 {
-                    m_CardItems[i].DestoryBeforeStartGame();
-                    m_PlayerInfoItems[i].DestoryBeforeStartGame();
+                    m_CardItems[i].DestroyBeforeStartGame();
+                    m_PlayerInfoItems[i].DestroyBeforeStartGame();
                     m_PlayerChipsItems[i].SetHide();
                     m_SendChipsItems[i].SetHide();
                 }
@@ -690,7 +686,7 @@ namespace PointGame
         }
         internal void SetPoolChipsValue(int _tableChip, long _chips)
         {
-            if (!EnabledFunc(_tableChip))
+            if (!IsPoolIndexValid(_tableChip))
             {
                 return;
             }
@@ -816,7 +812,7 @@ namespace PointGame
             {
                 return;
             }
-            _playerCardByChairId[_chair].SetWinerCrdMaterial(_cardIndex, _bool, _showToPos_Index, _addFrontIndex);
+            _playerCardByChairId[_chair].SetWinnerCardMaterial(_cardIndex, _bool, _showToPos_Index, _addFrontIndex);
         }
         internal void ResetPlayerInfoViews()
         {
@@ -842,7 +838,7 @@ namespace PointGame
             }
             _playerInfo[_chair].UpdatePlayerStatus(_status);
         }
-        void PlayerDTo(Vector3 _pos)
+        void PlaceDealerButton(Vector3 _pos)
         {
             if (m_DGo != null)
             {

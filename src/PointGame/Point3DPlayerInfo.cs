@@ -53,7 +53,7 @@ namespace PointGame
             DisableSelect();
         }
 
-        internal void DestoryBeforeStartGame()
+        internal void DestroyBeforeStartGame()
         {
             Destroy(gameObject);
         }

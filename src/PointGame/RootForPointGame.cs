@@ -9,7 +9,7 @@ namespace PointGame
         /// [table size, seat item]: 1 where the item is used at that table size, at most table size
         /// ones a row. Item 0 is the local player's seat.
         /// </summary>
-        internal static int[,] mSetOpenSet =
+        internal static int[,] mSeatOpenSet =
         {
             { 0, 0, 0, 0, 0, 0, 0 },
             { 1, 0, 0, 0, 0, 0, 0 },
@@ -25,10 +25,5 @@ namespace PointGame
         /// The domino game's id in game messages.
         /// </summary>
         internal string mGameID = "5";
-
-        internal static RootForPointGame MyInstance()
-        {
-            return GetInstance();
-        }
     }
 }

@@ -45,15 +45,15 @@ namespace PointGame
         {
             this.resultData = result;
             this.rootForPointGame = root;
-            bool flag = false;
+            bool skipPlayerCard = false;
             // When the first pot's winNoticeType is 0, the player-card callback is skipped; an
             // empty GameResult still shows the cards.
             if (result.GameResult.Length > 0 && result.GameResult[0].winNoticeType == 0)
             {
-                flag = true;
+                skipPlayerCard = true;
             }
             this.step = 0;
-            if (flag)
+            if (skipPlayerCard)
             {
 
                 this.step = 0;
@@ -84,13 +84,13 @@ namespace PointGame
         {
             this.resultData = result;
             this.rootForPointGame = root;
-            bool flag = false;
+            bool skipPlayerCard = false;
             if (result.GameResult.Length > 0 && result.GameResult[0].winNoticeType == 0)
             {
-                flag = true;
+                skipPlayerCard = true;
             }
             this.step = 0;
-            if (flag)
+            if (skipPlayerCard)
             {
 
                 this.step = 0;
@@ -127,10 +127,10 @@ namespace PointGame
             Debug.LogError("processJactPotWin" + this.resultData.AllJackpotWinRes);
             if (this.resultData.AllJackpotWinRes != null)
             {
-                int num = LMMonoSingleton<LobbyManager>.GetInstance().bkk();
+                int selfCharId = LMMonoSingleton<LobbyManager>.GetInstance().bkk();
                 for (int i = 0; i < this.resultData.AllJackpotWinRes.Length; i++)
                 {
-                    if (num == this.resultData.AllJackpotWinRes[i].CharId)
+                    if (selfCharId == this.resultData.AllJackpotWinRes[i].CharId)
                     {
                         if (this.OnShowJackPotWin != null)
                         {
@@ -190,18 +190,18 @@ namespace PointGame
         /// </summary>
         private void PlayWinSound()
         {
-            bool flag = false;
+            bool isBigWin = false;
             DominoProto.JackpotRes[] allJackpotWinRes = this.resultData.AllJackpotWinRes;
             for (int i = 0; allJackpotWinRes != null && i < allJackpotWinRes.Length; i++)
             {
                 DominoProto.JackpotRes jackpotRes = allJackpotWinRes[i];
                 if (jackpotRes.CharId == LMMonoSingleton<LobbyManager>.GetInstance().bjs() && jackpotRes.winJetton >= this.bigWinThreshold)
                 {
-                    flag = true;
+                    isBigWin = true;
                     break;
                 }
             }
-            if (flag)
+            if (isBigWin)
             {
                 LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(DominoTextKey.DOMINO_BIG_WIN));
 
